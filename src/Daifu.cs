@@ -242,8 +242,10 @@ public partial class Daifu : SpawnBase
 
     void ReadPlayerData() //读取玩家的存档
     {
-        // GetAttack and the sun load both run on the health OnStart event.
+        // GetAttack and the sun load both run on the health OnStart event; GetAttack also runs on each hit.
         myhealth.OnStart += GetAttack;
+        myhealth.OnHit += GetAttack;
+        myhealth.OnDie += PlayerOnDie;
         myhealth.OnStart += () =>
         {
             AllSun = DataSave.DataSaveCenter.AllSun;
