@@ -30,7 +30,7 @@ public class Scene
         Box("Roof", 3, new Vector2(-5, -1), new Vector2(6, 2)).gameObject.tag = "瓦片";
         Box("Wall", 14, new Vector2(-6.5f, 3), new Vector2(1, 6));
         scene.Enemy = Target("Enemy", new Vector2(2, 1), new Vector2(1, 2), 100);
-        scene.Crate = Target("Crate", new Vector2(3.5f, 0.5f), new Vector2(1, 1), 50);
+        scene.Crate = Target("Crate", new Vector2(3.5f, 1), new Vector2(1, 2), 50);
         scene.Crate.gameObject.AddComponent<Tools>();
         BoxCollider2D exit = Box("Exit", 0, new Vector2(12, 1), new Vector2(1, 2));
         exit.isTrigger = true;
@@ -39,6 +39,7 @@ public class Scene
         var body = new GameObject("Daifu") { layer = 9 };
         Rigidbody2D rigidbody = body.AddComponent<Rigidbody2D>();
         rigidbody.gravityScale = 3;
+        rigidbody.drag = 2;
         CapsuleCollider2D capsule = body.AddComponent<CapsuleCollider2D>();
         capsule.size = new Vector2(1, 2);
         capsule.offset = new Vector2(0, 1);

@@ -68,14 +68,14 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float mass = 1, gravityScale = 1;
+        public float mass = 1, gravityScale = 1, drag;
 
         // ForceMode2D.Force over one physics step of 0.02 s.
         public void AddForce(Vector2 force) => velocity += force / mass * 0.02f;
 
         internal void Step(List<Collider2D> colliders)
         {
-            velocity += Physics2D.gravity * gravityScale * Time.deltaTime;
+            velocity = (velocity + Physics2D.gravity * gravityScale * Time.deltaTime) * Mathf.Clamp(1 - drag * Time.deltaTime, 0, 1);
             transform.position += (Vector3)(velocity * Time.deltaTime);
             // A falling body stops on top of a solid box that its bottom passed in this step.
             Collider2D own = GetComponent<Collider2D>();
