@@ -95,7 +95,11 @@ public class Gun : MonoBehaviour
             {
                 foreach (Collider2D c in Physics2D.OverlapCircleAll(stop.point, BlastRadius, Targets))
                 {
-                    Hurt(c.GetComponent<Health>(), Damage, aim, stop.point, HitType.Bullet);
+                    Health health = c.GetComponent<Health>();
+                    if (health)
+                    {
+                        health.Dodelta(Damage, aim, stop.point, HitType.Bullet);
+                    }
                 }
             }
         }
@@ -112,7 +116,7 @@ public class Gun : MonoBehaviour
                     Health health = hit.collider.GetComponent<Health>();
                     if (health && left-- > 0)
                     {
-                        Hurt(health, Damage, direction, hit.point, HitType.Bullet);
+                        health.Dodelta(Damage, direction, hit.point, HitType.Bullet);
                     }
                 }
             }
@@ -121,14 +125,6 @@ public class Gun : MonoBehaviour
         {
             player.Myrigidbody2d.AddForce(-aim * SkyShootForce);
             player.SkyShootForceTimes++;
-        }
-    }
-
-    static void Hurt(Health health, float delta, Vector2 direction, Vector2 point, HitType hitType)
-    {
-        if (health)
-        {
-            health.Dodelta(delta, direction, point, hitType);
         }
     }
 
