@@ -1,4 +1,3 @@
-using System.Collections;
 using UnityEngine;
 
 // On the camera, under the rig that follows the player.
@@ -9,13 +8,8 @@ public class CameraShake : MonoBehaviour
 
     public void Shake(int preset)
     {
-        StartCoroutine(Jolt(PresetStrength[preset]));
-    }
-
-    IEnumerator Jolt(float strength)
-    {
+        float strength = PresetStrength[preset];
         transform.localPosition = new Vector3(strength, strength, 0);
-        yield return new WaitForSeconds(Duration);
-        transform.localPosition = Vector3.zero;
+        StartCoroutine(GameCenter.instance.延迟执行(Duration, () => transform.localPosition = Vector3.zero));
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -63,16 +62,13 @@ public class Gun : MonoBehaviour
         GunAnimator.Play(name);
         if (name == "Reload")
         {
-            StartCoroutine(Reload());
+            Reloading = true;
+            StartCoroutine(GameCenter.instance.延迟执行(ReloadTime, () =>
+            {
+                ammoCount = MagazineSize;
+                Reloading = false;
+            }));
         }
-    }
-
-    IEnumerator Reload()
-    {
-        Reloading = true;
-        yield return new WaitForSeconds(ReloadTime);
-        ammoCount = MagazineSize;
-        Reloading = false;
     }
 
     public void ShootBullet()
