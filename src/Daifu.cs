@@ -407,6 +407,7 @@ public partial class Daifu : SpawnBase
         // from it.
         RaycastHit2D HeadHit = MyTools.CreateOffsetRaycast2D(transform.position, new Vector2(LeftPosOffset, 3f), Vector2.left, 1f, 1 << 3 | 1 << 14);
         RaycastHit2D RightHit = MyTools.CreateOffsetRaycast2D(transform.position, new Vector2(RightPosOffset, 3f), Vector2.right, 1f, 1 << 3 | 1 << 14);
+        Moving = !Stop;
         if (HeadHit || RightHit)
         {
             if (HeadHit && input_horizontal < 0)
@@ -423,7 +424,6 @@ public partial class Daifu : SpawnBase
         if (!Stop)
         {
             transform.Translate(input_horizontal * Time.deltaTime * (NowMoveSpeed + RunSpeedAdd), 0, 0);
-            Moving = true;
         }        
         Myanimator.SetFloat("Move", input_horizontal);
     }
@@ -484,8 +484,8 @@ public partial class Daifu : SpawnBase
         Start_point_0 = MyPlayerInput.Daifu.StartPos_0.ReadValue<Vector2>();
         Hand_Delta_1 = MyPlayerInput.Daifu.Swap_1.ReadValue<Vector2>();
         Start_point_1 = MyPlayerInput.Daifu.StartPos_1.ReadValue<Vector2>();
-        Hand_Delta_2 = MyPlayerInput.Daifu.Swap_1.ReadValue<Vector2>();
-        Start_point_2 = MyPlayerInput.Daifu.StartPos_1.ReadValue<Vector2>();
+        Hand_Delta_2 = MyPlayerInput.Daifu.Swap_2.ReadValue<Vector2>();
+        Start_point_2 = MyPlayerInput.Daifu.StartPos_2.ReadValue<Vector2>();
         Hand_Swap_Direction = Vector2.zero;
         // Only touches that start right of x = 1200 screen pixels count as aim swipes. When
         // several qualify, the later one overrides the earlier.
@@ -572,7 +572,8 @@ public partial class Daifu : SpawnBase
     {
         if (Moving)
         {
-            // Rush movement is applied only while Moving is set.
+            // Rush movement is applied only while Moving is set: while there is walking input and
+            // neither wall probe hits.
             transform.Translate(rushdirection*Vector2.right * Speed * Time.deltaTime);
         }
         
@@ -688,6 +689,7 @@ public partial class Daifu : SpawnBase
                     k = true;
                 }
                 AttackedAimes.Add(health_.gameObject);
+                AttackedAimes.Add(i.gameObject);
             }
         }
         BeforePoint = BodyAttackPos.position;

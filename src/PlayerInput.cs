@@ -24,6 +24,8 @@ public class PlayerInput : IDisposable
         public readonly InputAction StartPos_0 = new InputAction("StartPos_0");
         public readonly InputAction Swap_1 = new InputAction("Swap_1");
         public readonly InputAction StartPos_1 = new InputAction("StartPos_1");
+        public readonly InputAction Swap_2 = new InputAction("Swap_2");
+        public readonly InputAction StartPos_2 = new InputAction("StartPos_2");
         // Buttons.
         public readonly InputAction Rush = new InputAction("Rush");
         public readonly InputAction Fire = new InputAction("Fire");
@@ -31,6 +33,6 @@ public class PlayerInput : IDisposable
         public readonly InputAction Reload = new InputAction("Reload");
         public readonly InputAction Melee = new InputAction("Melee");
 
-        public InputAction[] All => new[] { Horizontal, Swap_0, StartPos_0, Swap_1, StartPos_1, Rush, Fire, Jump, Reload, Melee };
+        public InputAction[] All => new[] { Horizontal, Swap_0, StartPos_0, Swap_1, StartPos_1, Swap_2, StartPos_2, Rush, Fire, Jump, Reload, Melee };
     }
 }

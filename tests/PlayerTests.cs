@@ -148,6 +148,10 @@ public class PlayerTests
         float x = P.transform.position.x;
         Send("RushMove", "12");
         Assert.Equal(x + 0.2f, P.transform.position.x, 3);
+        Press("Horizontal", 0);
+        Frames(1);
+        Send("RushMove", "12");
+        Assert.Equal(x + 0.2f, P.transform.position.x, 3);
     }
 
     [Fact]
@@ -253,6 +257,11 @@ public class PlayerTests
         Frames(120);
         Assert.False(fx.activeSelf);
         Assert.Equal(Vector3.zero, s.Center.CameraShake.transform.localPosition);
+        s.Crate.transform.position = new Vector2(1, 1);
+        Send("BodyPhysicsAttackBegin");
+        Send("BodyAttack");
+        Send("BodyAttack");
+        Assert.Equal((70f, 20f), (s.Enemy.CurrentHealth, s.Crate.CurrentHealth));
     }
 
     [Fact]
