@@ -763,7 +763,7 @@ public partial class Daifu : SpawnBase
     }
 
     private bool jumpkey;
-    private void ff(InputAction.CallbackContext a)
+    private void OnRushStarted(InputAction.CallbackContext context)
     {
         // A dash needs an expired cooldown and the player on the ground. When facing differs from
         // the input direction, it dashes backward instead.
@@ -784,7 +784,7 @@ public partial class Daifu : SpawnBase
            
         }
     }
-    private void fg(InputAction.CallbackContext a)
+    private void OnRushCanceled(InputAction.CallbackContext context)
     {
         //冲刺的结束
         if ((!Isrush && Isrun)|| (Isrun && Input_Direction != runDirection))
@@ -792,7 +792,7 @@ public partial class Daifu : SpawnBase
             StopRun();
         }
     }
-    private void fh(InputAction.CallbackContext a)
+    private void OnJumpStarted(InputAction.CallbackContext context)
     {
         // Allows up to MaxJumpCount jumps before landing resets isjump.
         if (isjump < MaxJumpCount)
@@ -802,7 +802,7 @@ public partial class Daifu : SpawnBase
         }
 
     }
-    private void fi(InputAction.CallbackContext a)
+    private void OnJumpCanceled(InputAction.CallbackContext context)
     {
         // Releasing jump cuts the rise short unless an air shot has added force.
         if (isjump > 0 && SkyShootForceTimes <=0)
@@ -811,16 +811,16 @@ public partial class Daifu : SpawnBase
         }
         JudgeState = "Sky_Fall";
     }
-    private void fj(InputAction.CallbackContext a)
+    private void OnReloadStarted(InputAction.CallbackContext context)
     {
         Myanimator.Play("Reload");
         HandGun.PlayAnimation("Reload");
     }
-    private void fk(InputAction.CallbackContext a)
+    private void OnMeleeStarted(InputAction.CallbackContext context)
     {
         Myanimator.Play("WaveGunPre", 1);
     }
-    private void fl(InputAction.CallbackContext a)
+    private void OnMeleeCanceled(InputAction.CallbackContext context)
     {
         Myanimator.Play("WaveGun", 1);
         // A charge above 0.425 gives the strong swing. For example, MeleeValue 1 with RunSpeedAdd

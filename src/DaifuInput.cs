@@ -14,12 +14,12 @@ public partial class Daifu
 
     void Click_Input()
     {
-        MyPlayerInput.Daifu.Rush.started += ff;
-        MyPlayerInput.Daifu.Rush.canceled += fg;
-        MyPlayerInput.Daifu.Jump.started += fh;
-        MyPlayerInput.Daifu.Jump.canceled += fi;
-        MyPlayerInput.Daifu.Reload.started += fj;
-        MyPlayerInput.Daifu.Melee.started += fk;
-        MyPlayerInput.Daifu.Melee.canceled += fl;
+        MyPlayerInput.Daifu.Rush.started += OnRushStarted;
+        MyPlayerInput.Daifu.Rush.canceled += OnRushCanceled;
+        MyPlayerInput.Daifu.Jump.started += OnJumpStarted;
+        MyPlayerInput.Daifu.Jump.canceled += OnJumpCanceled;
+        MyPlayerInput.Daifu.Reload.started += OnReloadStarted;
+        MyPlayerInput.Daifu.Melee.started += OnMeleeStarted;
+        MyPlayerInput.Daifu.Melee.canceled += OnMeleeCanceled;
     }
 }
