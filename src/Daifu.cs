@@ -14,15 +14,15 @@ public partial class Daifu : SpawnBase
     void OnGUI()
     {
         GUI.Box(new Rect(160, 10, 400, 240), "作弊菜单");
-        string mp = "无限子弹[关]";
-        string qqq = "上帝模式[关]";
+        string ammostr = "无限子弹[关]";
+        string godstr = "上帝模式[关]";
         if (HandGun.GetIsInfinityAmmo())
         {
-            mp = "无限子弹[开]";
+            ammostr = "无限子弹[开]";
         }
         if (myhealth.God)
         {
-            qqq = "上帝模式[开]";
+            godstr = "上帝模式[开]";
         }
 
         // Fire-interval controls. Lowering stops at 0, the middle button resets to 0.1, and MAX
@@ -71,11 +71,11 @@ public partial class Daifu : SpawnBase
                 HandGun.SetAmmoCount(HandGun.GetAmmoCount() + 1);
             }
         }
-        if (GUI.Button(new Rect(160, (0 + 3) * 40 + 10, (420 - 20) / 2, 40), mp))
+        if (GUI.Button(new Rect(160, (0 + 3) * 40 + 10, (420 - 20) / 2, 40), ammostr))
         {
             HandGun.SetIsInfinityAmmo(!HandGun.GetIsInfinityAmmo());
         }
-        if (GUI.Button(new Rect(160 + (420 - 20) / 2, (0 + 3) * 40 + 10, (420 - 20) / 2, 40), qqq))
+        if (GUI.Button(new Rect(160 + (420 - 20) / 2, (0 + 3) * 40 + 10, (420 - 20) / 2, 40), godstr))
         {
             myhealth.God = !myhealth.God;
         }
@@ -85,9 +85,9 @@ public partial class Daifu : SpawnBase
             case 2: weaponstr = "RPG"; break;
             default: weaponstr = "霰弹枪"; break;
         }
-        BulletType nowbulletid = HandGun.GetAmmoType();
+        BulletType nowbullettype = HandGun.GetAmmoType();
         string bulletname = "";
-        switch (nowbulletid)
+        switch (nowbullettype)
         {
             default:bulletname = "散弹"; break;
             case BulletType.RPG:bulletname="RPG火箭弹";break;
@@ -104,7 +104,7 @@ public partial class Daifu : SpawnBase
         }
         if (GUI.Button(new Rect(160, (0 + 5) * 40 + 10, (420 - 20), 40), "发射子弹类型:"+bulletname))
         {
-            switch (nowbulletid)
+            switch (nowbullettype)
             {
                 case BulletType.RPG: HandGun.SetAmmoType(BulletType.散弹);break;
                 default :HandGun.SetAmmoType(BulletType.RPG); break;
@@ -357,9 +357,9 @@ public partial class Daifu : SpawnBase
             {
                 IsGrounds.RemoveAt(100);
             }
-            if (nowrushpcd > 0)
+            if (nowrushcd > 0)
             {
-                nowrushpcd -= Time.deltaTime;
+                nowrushcd -= Time.deltaTime;
             }
 
             //不能掉到地板下
@@ -372,7 +372,7 @@ public partial class Daifu : SpawnBase
 
     public void RushCDOVER()
     {
-        nowrushpcd = 0;
+        nowrushcd = 0;
     }
     public float Get_input_horizontal()
     {
@@ -381,22 +381,22 @@ public partial class Daifu : SpawnBase
 
     private void AdjustBodyDirection()
     {
-        Vector2 Aimpos = (BodyBone.position - AimMousePos).normalized;
+        Vector2 AimDirection = (BodyBone.position - AimMousePos).normalized;
         // A zero vector comes out when the aim point coincides with the bone, so the last valid
         // direction is reused.
-        if (Aimpos == Vector2.zero)
+        if (AimDirection == Vector2.zero)
         {
-            Aimpos = beforeRotateDirection;
+            AimDirection = beforeRotateDirection;
         }
-        BodyBone.up = Aimpos;
+        BodyBone.up = AimDirection;
         //--------------------
-        Vector2 FaceDirection = Vector2.right* (float)this.FaceDirection; 
-        MouseAngle = Vector2.Angle(FaceDirection, Aimpos);
+        Vector2 FaceVector = Vector2.right* (float)FaceDirection; 
+        MouseAngle = Vector2.Angle(FaceVector, AimDirection);
         //----------
-        beforeRotateDirection = Aimpos;
+        beforeRotateDirection = AimDirection;
     }
     private float input_horizontal=0;
-    private float nowrushpcd=0;
+    private float nowrushcd=0;
     private bool Isrun = false;
     private bool Isrush = false;
     public bool Moving = false;
@@ -405,12 +405,12 @@ public partial class Daifu : SpawnBase
         // The wall probes sit 3 units above the pivot and reach 1 unit against layers 3 and 14.
         // They cancel only the input that pushes into the wall, so the player can still move away
         // from it.
-        RaycastHit2D HeadHit = MyTools.CreateOffsetRaycast2D(transform.position, new Vector2(LeftPosOffset, 3f), Vector2.left, 1f, 1 << 3 | 1 << 14);
+        RaycastHit2D LeftHit = MyTools.CreateOffsetRaycast2D(transform.position, new Vector2(LeftPosOffset, 3f), Vector2.left, 1f, 1 << 3 | 1 << 14);
         RaycastHit2D RightHit = MyTools.CreateOffsetRaycast2D(transform.position, new Vector2(RightPosOffset, 3f), Vector2.right, 1f, 1 << 3 | 1 << 14);
         Moving = !Stop;
-        if (HeadHit || RightHit)
+        if (LeftHit || RightHit)
         {
-            if (HeadHit && input_horizontal < 0)
+            if (LeftHit && input_horizontal < 0)
             {
                 input_horizontal = 0;
             }
@@ -653,17 +653,17 @@ public partial class Daifu : SpawnBase
     {
         // Layers 7 and 10 within a radius of 1.1. AttackedAimes stops one swing from hitting the
         // same target twice. BodyPhysicsAttackBegin clears it.
-        Collider2D[] get = Physics2D.OverlapCircleAll(BodyAttackPos.position, 1.1f, 1 << 7 | 1 << 10);
+        Collider2D[] overlaps = Physics2D.OverlapCircleAll(BodyAttackPos.position, 1.1f, 1 << 7 | 1 << 10);
         if (BeforePoint == Vector3.zero)
         {
             BeforePoint = BodyAttackPos.position;
         }
-        bool k = false;
-        foreach (var i in get)
+        bool shaken = false;
+        foreach (var overlap in overlaps)
         {
-            if (i.GetComponent<Health>() && !AttackedAimes.Contains(i.gameObject))
+            if (overlap.GetComponent<Health>() && !AttackedAimes.Contains(overlap.gameObject))
             {
-                Collider2D health_ = i;
+                Collider2D target = overlap;
                 Vector3 Direction = (BodyAttackPos.position - BodyBone.position).normalized;
                 hitnow = MyTools.CreateOffsetRaycast2D(BodyBone.position, Vector2.zero, Direction, 6, 1 << 7);
                 Vector3 Get_Hit_Pos = BodyAttackPos.position;
@@ -674,22 +674,22 @@ public partial class Daifu : SpawnBase
                     Get_Hit_Pos = hitnow.point;
                     if (hitnow.collider.GetComponent<Health>().CurrentHealth > 0)
                     {
-                        health_ = hitnow.collider;
+                        target = hitnow.collider;
                     }
                 }
                 // The knockback direction runs from where the swing began to where it is now.
-                Vector3 Direction2 = (BodyAttackPos.position - BeginBodyAttackPos).normalized;
-                health_.GetComponent<Health>().Dodelta(HandGun.AdditiveMeleeDamage, Direction2, Get_Hit_Pos, HitType.Melee);
+                Vector3 SwingDirection = (BodyAttackPos.position - BeginBodyAttackPos).normalized;
+                target.GetComponent<Health>().Dodelta(HandGun.AdditiveMeleeDamage, SwingDirection, Get_Hit_Pos, HitType.Melee);
                 GameObject meleeFx = GameCenter.instance.GetObject(GameCenter.instance.AllPrefabs["FightActionFx"], BodyAttackPos.position, Quaternion.identity);
                 GameCenter.instance.PutObject(meleeFx, 2);
                 // The camera shakes at most once per call, however many targets are hit.
-                if (!k)
+                if (!shaken)
                 {
                     GameCenter.instance.CameraShake.Shake(0);
-                    k = true;
+                    shaken = true;
                 }
-                AttackedAimes.Add(health_.gameObject);
-                AttackedAimes.Add(i.gameObject);
+                AttackedAimes.Add(target.gameObject);
+                AttackedAimes.Add(overlap.gameObject);
             }
         }
         BeforePoint = BodyAttackPos.position;
@@ -767,19 +767,19 @@ public partial class Daifu : SpawnBase
     {
         // A dash needs an expired cooldown and the player on the ground. When facing differs from
         // the input direction, it dashes backward instead.
-        if (nowrushpcd <= 0&& isjump<=0)
+        if (nowrushcd <= 0&& isjump<=0)
         {
             if (FaceDirection != Input_Direction)
             {
                 RushBack();
                 MasterAudio.PlaySound3DAtVector3("瞬移", gameObject.transform.position);
-                nowrushpcd = RushCD;
+                nowrushcd = RushCD;
             }
             else
             {
                 Rush();
                 MasterAudio.PlaySound3DAtVector3("瞬移", gameObject.transform.position);
-                nowrushpcd = RushCD;
+                nowrushcd = RushCD;
             }
            
         }
