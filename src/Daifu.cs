@@ -390,7 +390,7 @@ public partial class Daifu : SpawnBase
         }
         BodyBone.up = AimDirection;
         //--------------------
-        Vector2 FaceVector = Vector2.right* (float)FaceDirection; 
+        Vector2 FaceVector = Vector2.right* FaceDirection; 
         MouseAngle = Vector2.Angle(FaceVector, AimDirection);
         //----------
         beforeRotateDirection = AimDirection;
@@ -523,7 +523,7 @@ public partial class Daifu : SpawnBase
         float R = 810;
         // The aim point trades sideways reach for height on a radius of 810. At height 300 it sits
         // 510 to the side and 300 up. At 800 it sits only 10 to the side.
-        AimMousePos= (Vector3)BodyBone.position + (MouseDirection * Vector3.right) * (R- MyTools.GetAbs(Android_Swap_Hight)) + Vector3.up * Android_Swap_Hight;
+        AimMousePos= BodyBone.position + (MouseDirection * Vector3.right) * (R- MyTools.GetAbs(Android_Swap_Hight)) + Vector3.up * Android_Swap_Hight;
     }
 
     public Vector3 AimMousePos;
@@ -579,18 +579,18 @@ public partial class Daifu : SpawnBase
         
     }
 
-    private UnityEngine.Vector2 Hand_Delta_0;
-    private UnityEngine.Vector2 Start_point_0;
-    private UnityEngine.Vector2 Hand_Delta_1;
-    private UnityEngine.Vector2 Start_point_1;
-    private UnityEngine.Vector2 Hand_Delta_2;
-    private UnityEngine.Vector2 Start_point_2;
+    private Vector2 Hand_Delta_0;
+    private Vector2 Start_point_0;
+    private Vector2 Hand_Delta_1;
+    private Vector2 Start_point_1;
+    private Vector2 Hand_Delta_2;
+    private Vector2 Start_point_2;
     public void WaveGunOver()
     {
         HandGun.PhysicsAttackOver();
         HandGun.TrailFx.gameObject.SetActive(false);
     }
-    private UnityEngine.Vector2 Hand_Swap_Direction;
+    private Vector2 Hand_Swap_Direction;
     private float Android_Swap_Hight;
 
     public void AutoFace()
@@ -696,12 +696,11 @@ public partial class Daifu : SpawnBase
     }
     public void ShootBullet()
     {
-        Gun gun = HandGun;
-        if (gun == null)
+        if (HandGun == null)
         {
             return;
         }
-        gun.ShootBullet();
+        HandGun.ShootBullet();
     }
     public void SetWalkSpeed(float speed)
     {
@@ -861,12 +860,11 @@ public partial class Daifu : SpawnBase
     public void GetAttack()
     {
         Myrigidbody2d.AddForce(myhealth.EndHitDirection * 20);
-        GameCenter gameCenter = GameCenter.instance;
-        if (gameCenter == null)
+        if (GameCenter.instance == null)
         {
             return;
         }
-        gameCenter.ShowBrainsAmount(myhealth.CurrentHealth);
+        GameCenter.instance.ShowBrainsAmount(myhealth.CurrentHealth);
     }
     private void OnTriggerStay2D(Collider2D other)
     {
