@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of the player script, through the example's scene, then the branches that they rest on.
+// The player script's work, run through the example's scene.
 public class PlayerTests
 {
     Scene s;
